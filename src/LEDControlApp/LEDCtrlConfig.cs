@@ -26,7 +26,7 @@ namespace LEDControlApp
         /// </summary>
         private RegistryKeyHandle m_regMgr = null;
         //----- Registry Base----------------
-        const string REG_PROJECT_ROOT_KEY      = @"SOFTWARE\\Norrano\\AmbientLED";
+        const string REG_PROJECT_ROOT_KEY      = @"SOFTWARE\Norrano\AmbientLED";
         /// <summary>
         /// These are value names under the root key, and lookups match them ignoring case.
         /// </summary>
