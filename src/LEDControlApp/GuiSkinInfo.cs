@@ -117,8 +117,8 @@ namespace LEDControlApp
 			pSkinColor = GuiSkinColor.Blue;
 			try
 			{
-				RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-				RegistryKey value = key32.OpenSubKey(REG_APP_CENTER_KEY);
+				using RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+				using RegistryKey value = key32.OpenSubKey(REG_APP_CENTER_KEY);
 				if (value == null)
 				{
 					return;
@@ -211,8 +211,8 @@ namespace LEDControlApp
 			bool bResult = false;
 			try
 			{
-				RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-				RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
+				using RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+				using RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
 				if (keyValue == null)
 				{
 					return bResult;
@@ -240,8 +240,8 @@ namespace LEDControlApp
 
 			try
 			{
-				RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-				RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
+				using RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+				using RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
 				if (keyValue == null)
 				{
 					return;
@@ -329,6 +329,8 @@ namespace LEDControlApp
 			if (disposing)
 			{
 				StopNotification();
+				if (m_themeWatcher != null)
+					m_themeWatcher.Dispose();
 			}
 		}
 		#endregion

@@ -170,12 +170,12 @@ namespace LEDControlApp
             {
 				case 1028:
 				case 31748:
-				case 4100:
 					value = STR_LANGUAGE_TRADITIONAL_CHINESE;
 					break;
 
 				case 4:
 				case 2052:
+				case 4100:
 					value = STR_LANGUAGE_SIMPLE_CHINESE;
 					break;
 

@@ -121,8 +121,8 @@ namespace LEDControlApp
 			string value = string.Empty;
 			try
 			{
-				RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-				RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
+				using RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+				using RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
 				if (keyValue == null)
 				{
 					return bResult;
@@ -218,6 +218,8 @@ namespace LEDControlApp
 			if (disposing)
 			{
 				StopNotification();
+				if (m_multiLanguageWatcher != null)
+					m_multiLanguageWatcher.Dispose();
 			}
 		}
 		#endregion
@@ -234,8 +236,8 @@ namespace LEDControlApp
 
 			try
 			{
-				RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-				RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
+				using RegistryKey key32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+				using RegistryKey keyValue = key32.OpenSubKey(REG_APP_CENTER_KEY);
 				if (keyValue == null)
 				{
 					return;

@@ -83,11 +83,11 @@ namespace LEDControlApp
             {
                 // The base key is opened again on each call, so a change to View takes effect on
                 // the next call.
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
                 // OpenSubKey opens read-only and returns null for a missing subkey, and
                 // GetValueNames on that throws, so the subkey must exist first, as LEDCtrlConfig
                 // ensures by creating its root key before any lookup.
-                RegistryKey registryKey = localKey.OpenSubKey(subKey);
+                using RegistryKey registryKey = localKey.OpenSubKey(subKey);
                 string[] aryValueName = registryKey.GetValueNames();
                 if (aryValueName.Count() != 0)
                 {
@@ -132,8 +132,8 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
-                RegistryKey registryKey = localKey.OpenSubKey(subKey);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey registryKey = localKey.OpenSubKey(subKey);
                 // Unlike the value lookup, a missing subkey here gives null and so false rather
                 // than an exception.
                 bFlag = registryKey != null;
@@ -170,10 +170,10 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
                 // CreateSubKey is used to get a writable handle and creates the subkey if it is
                 // absent, so the key may exist after the call even when deleting the value fails.
-                RegistryKey registryKey = localKey.CreateSubKey(subKey);
+                using RegistryKey registryKey = localKey.CreateSubKey(subKey);
                 // Deleting a value name that is not present throws ArgumentException, which
                 // propagates to the caller.
                 registryKey.DeleteValue(valueName);
@@ -202,7 +202,7 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
                 // DeleteSubKeyTree removes the subkey with all its children and values; a missing
                 // subkey throws ArgumentException.
                 localKey.DeleteSubKeyTree(subKey);
@@ -231,10 +231,10 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
                 // Creating a subkey that already exists just opens it, so repeated calls are not
                 // an error.
-                localKey.CreateSubKey(subKey);
+                localKey.CreateSubKey(subKey).Dispose();
             }
 
             catch (Exception)
@@ -270,8 +270,8 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
-                RegistryKey registryKey = localKey.OpenSubKey(subKey);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey registryKey = localKey.OpenSubKey(subKey);
                 bool bFlag = false;
                 // This is the same case-insensitive scan as in IsValueNameExist, so an absent
                 // value leaves the empty string rather than null.
@@ -333,8 +333,8 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
-                RegistryKey registryKey = localKey.CreateSubKey(subKey);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey registryKey = localKey.CreateSubKey(subKey);
                 // SetValue overwrites any existing value of this name and forces the string kind.
                 registryKey.SetValue(valueName, valueText, RegistryValueKind.String);
             }
@@ -372,8 +372,8 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
-                RegistryKey registryKey = localKey.OpenSubKey(subKey);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey registryKey = localKey.OpenSubKey(subKey);
                 bool bFlag = false;
                 string[] aryValueName = registryKey.GetValueNames();
                 if (aryValueName.Count() != 0)
@@ -394,9 +394,11 @@ namespace LEDControlApp
                     return;
                 }
 
-                // The stored value is turned into text and parsed, so both a DWORD and a string
-                // holding decimal digits work, while non-numeric text throws FormatException.
-                pDwordValue = UInt32.Parse(registryKey.GetValue(valueName, 0).ToString());
+                // A DWORD comes back as an int, whose bits are taken unchanged; any other value is
+                // turned into text and parsed, so a string holding decimal digits works too, while
+                // non-numeric text throws FormatException.
+                object value = registryKey.GetValue(valueName, 0);
+                pDwordValue = (value is int) ? unchecked((uint)(int)value) : UInt32.Parse(value.ToString());
             }
 
             catch (Exception)
@@ -429,11 +431,11 @@ namespace LEDControlApp
 
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
-                RegistryKey registryKey = localKey.CreateSubKey(subKey);
+                using RegistryKey localKey = RegistryKey.OpenBaseKey(hKey, View);
+                using RegistryKey registryKey = localKey.CreateSubKey(subKey);
                 // The number is stored as a 32-bit DWORD, replacing any earlier value of this name
-                // and its kind.
-                registryKey.SetValue(valueName, dwordValue, RegistryValueKind.DWord);
+                // and its kind; the bits go in unchanged, so values above Int32.MaxValue fit too.
+                registryKey.SetValue(valueName, unchecked((int)dwordValue), RegistryValueKind.DWord);
             }
 
             catch (Exception)

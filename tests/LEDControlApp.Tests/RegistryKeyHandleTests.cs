@@ -31,6 +31,17 @@ namespace LEDControlApp.Tests
         }
 
         [Fact]
+        public void DwordValuesWithTheHighBitSetRoundTrip()
+        {
+            handle.WriteDwordValue(RegistryHive.LocalMachine, TestKey, "High", 0xFFFFFFFE);
+            uint value;
+
+            handle.ReadDwordValue(RegistryHive.LocalMachine, TestKey, "High", out value);
+
+            Assert.Equal(0xFFFFFFFEu, value);
+        }
+
+        [Fact]
         public void DeleteValueOfAMissingNameThrows()
         {
             handle.CreateSubKey(RegistryHive.LocalMachine, TestKey);

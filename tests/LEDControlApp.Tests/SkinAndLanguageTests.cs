@@ -64,15 +64,17 @@ namespace LEDControlApp.Tests
             Assert.Equal("ENG", Language());
         }
 
-        [Fact]
-        public void WithoutLangTheCurrentCultureDecides()
+        [Theory]
+        [InlineData("de-DE", "GER")]
+        [InlineData("zh-SG", "CHS")]
+        public void WithoutLangTheCurrentCultureDecides(string cultureName, string expected)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureName);
 
-                Assert.Equal("GER", Language());
+                Assert.Equal(expected, Language());
             }
             finally
             {
