@@ -73,7 +73,7 @@ namespace LEDControlApp
     {
         private const string STR_MODEL_G1_SNIPER_6 = "G1.Sniper B6";
         private LEDCtrlConfig m_ledCtrlConfig;
-        private AudioLedMode m__currentAudioLedMdoe = AudioLedMode.LedOn;
+        private AudioLedMode m_currentAudioLedMode = AudioLedMode.LedOn;
         private RearPanelLedMode m_currentRearPanelLedMode = RearPanelLedMode.LedOn;
 
         private MultiLanguagePath m_cultureMgr;
@@ -89,13 +89,13 @@ namespace LEDControlApp
 
         public MainWindow()
         {
-            EasySmartFanComWrapper m_subClassEasySmartFanCom;
-            UInt32 m_uVenDevID;
+            EasySmartFanComWrapper easySmartFanCom;
+            UInt32 uiGroupNumber;
 
             InitializeComponent();
 
-            m_subClassEasySmartFanCom = null;
-            m_uVenDevID = 0;
+            easySmartFanCom = null;
+            uiGroupNumber = 0;
 
             MahApps.Metro.ThemeManager.ChangeTheme(Application.Current, MahApps.Metro.ThemeManager.DefaultAccents[2], MahApps.Metro.Theme.Dark);
             //< Ctrl >for InitialLedCtrl
@@ -105,17 +105,17 @@ namespace LEDControlApp
             buttonApply.Visibility = Visibility.Hidden;
             this.Closing += MainWindow_Closing;
 
-            m_subClassEasySmartFanCom = new EasySmartFanComWrapper();
-            if (m_subClassEasySmartFanCom == null)
+            easySmartFanCom = new EasySmartFanComWrapper();
+            if (easySmartFanCom == null)
             {
-                m_uVenDevID = 0XA003;
+                uiGroupNumber = 0XA003;
             }
             else
             {
-                m_subClassEasySmartFanCom.GetGroupNumber(ref m_uVenDevID);
+                easySmartFanCom.GetGroupNumber(ref uiGroupNumber);
             }
 
-            if (m_uVenDevID == 0XA003)
+            if (uiGroupNumber == 0XA003)
             {
                 Init();
             }
@@ -128,17 +128,17 @@ namespace LEDControlApp
                     if (string.Compare(stModel, STR_MODEL_G1_SNIPER_6, true) == 0)
                     {
                         LedStatus = 1;
-                        Init_NoRealPanel();
+                        Init_NoRearPanel();
                     }
                     else
                     {
-                        m_uVenDevID = (UInt32)(m_uVenDevID & 0x00F0);
-                        if (m_uVenDevID == 0x0020)
+                        uiGroupNumber = (UInt32)(uiGroupNumber & 0x00F0);
+                        if (uiGroupNumber == 0x0020)
                         {
                             LedStatus = 1;
-                            Init_NoRealPanel();
+                            Init_NoRearPanel();
                         }
-                        else if (m_uVenDevID == 0x0030)
+                        else if (uiGroupNumber == 0x0030)
                         {
                             Init();
                         }
@@ -157,13 +157,13 @@ namespace LEDControlApp
                 }
                 else
                 {
-                    m_uVenDevID = (UInt32)(m_uVenDevID & 0x00F0);
-                    if (m_uVenDevID == 0x0020)
+                    uiGroupNumber = (UInt32)(uiGroupNumber & 0x00F0);
+                    if (uiGroupNumber == 0x0020)
                     {
                         LedStatus = 1;
-                        Init_NoRealPanel();
+                        Init_NoRearPanel();
                     }
-                    else if (m_uVenDevID == 0x0030)
+                    else if (uiGroupNumber == 0x0030)
                     {
                         Init();
                     }
@@ -204,8 +204,8 @@ namespace LEDControlApp
                     radioAudioLedModeTempo.IsChecked = true;
                     break;
             }
-            m__currentAudioLedMdoe = sLedMode;
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_currentAudioLedMode = sLedMode;
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
 
             m_ledCtrlConfig.ReadRearPanelLedMode(ref sRearPanelLedMode);
             switch (sRearPanelLedMode)
@@ -220,7 +220,7 @@ namespace LEDControlApp
             m_currentRearPanelLedMode = sRearPanelLedMode;
             m_ledCtrlConfig.WriteRearPanelLedMode(m_currentRearPanelLedMode);
         }
-        private void Init_NoRealPanel()
+        private void Init_NoRearPanel()
         {
             AudioLedMode sLedMode = AudioLedMode.LedOn;
             m_ledCtrlConfig.ReadAudioLedMode(ref sLedMode);
@@ -239,8 +239,8 @@ namespace LEDControlApp
                     radioAudioLedModeTempo.IsChecked = true;
                     break;
             }
-            m__currentAudioLedMdoe = sLedMode;
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_currentAudioLedMode = sLedMode;
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
 
             radioRearPanelLedModeOff.IsChecked = true;
             radioRearPanelLedModeOff.IsEnabled = false;
@@ -248,44 +248,44 @@ namespace LEDControlApp
         }
         private void radioAudioLedModeOff_Checked(object sender, RoutedEventArgs e)
         {
-            m__currentAudioLedMdoe = AudioLedMode.LedOff;
+            m_currentAudioLedMode = AudioLedMode.LedOff;
             // if Audio is off, also disable the rear panel led control
             radioRearPanelLedModeOff.IsEnabled = false;
             radioRearPanelLedModeOn.IsEnabled = false;
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
         }
 
         private void radioAudioLedModeOn_Checked(object sender, RoutedEventArgs e)
         {
-            m__currentAudioLedMdoe = AudioLedMode.LedOn;
+            m_currentAudioLedMode = AudioLedMode.LedOn;
             if (LedStatus != 1)
             {
                 radioRearPanelLedModeOff.IsEnabled = true;
                 radioRearPanelLedModeOn.IsEnabled = true;
             }
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
         }
 
         private void radioAudioLedModeTempo_Checked(object sender, RoutedEventArgs e)
         {
-            m__currentAudioLedMdoe = AudioLedMode.LedTempo;
+            m_currentAudioLedMode = AudioLedMode.LedTempo;
             if (LedStatus != 1)
             {
                 radioRearPanelLedModeOff.IsEnabled = true;
                 radioRearPanelLedModeOn.IsEnabled = true;
             }
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
         }
 
         private void radioAudioLedModeBreath_Checked(object sender, RoutedEventArgs e)
         {
-            m__currentAudioLedMdoe = AudioLedMode.LedBreath;
+            m_currentAudioLedMode = AudioLedMode.LedBreath;
             if (LedStatus != 1)
             {
                 radioRearPanelLedModeOff.IsEnabled = true;
                 radioRearPanelLedModeOn.IsEnabled = true;
             }
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
         }
 
         private void radioRearPanelLedModeOff_Checked(object sender, RoutedEventArgs e)
@@ -307,7 +307,7 @@ namespace LEDControlApp
 
         private void buttonApply_Click(object sender, RoutedEventArgs e)
         {
-            m_ledCtrlConfig.WriteAudioLedMode(m__currentAudioLedMdoe);
+            m_ledCtrlConfig.WriteAudioLedMode(m_currentAudioLedMode);
             m_ledCtrlConfig.WriteRearPanelLedMode(m_currentRearPanelLedMode);
             System.Windows.MessageBox.Show("Setting completed.");
         }
@@ -490,10 +490,10 @@ namespace LEDControlApp
         {
             string strLanguage = string.Empty;
             MultiLanguagePath cultureMgr = new MultiLanguagePath();
-            MultiLanguageResource modifiyXmlFile = new MultiLanguageResource(this, "Multilanguage", "_xmlLanguage", "Language", "LED.xml");
+            MultiLanguageResource languageResource = new MultiLanguageResource(this, "Multilanguage", "_xmlLanguage", "Language", "LED.xml");
 
             cultureMgr.GetLanguage(out strLanguage);
-            modifiyXmlFile.LoadResource(strLanguage, true);
+            languageResource.LoadResource(strLanguage, true);
         }
 
         private void HandleMultiLanguageChanged(object sender, EventArgs e)
@@ -503,7 +503,7 @@ namespace LEDControlApp
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                 {
                     LoadLanguageResource();
-                    HandleLanguageChnaged4DisplayFeatureFrame();
+                    HandleLanguageChangedForFlowDirection();
                 }));
             }
             catch (Exception)
@@ -511,7 +511,7 @@ namespace LEDControlApp
             }
         }
 
-        private void HandleLanguageChnaged4DisplayFeatureFrame()
+        private void HandleLanguageChangedForFlowDirection()
         {
             MultiLanguagePath _cultureMgr = new MultiLanguagePath();
             string strOri;
@@ -520,10 +520,10 @@ namespace LEDControlApp
             {
                 return;
             }
-            HandleLanguageChnaged4DisplayFeatureFrame(strOri);              
+            HandleLanguageChangedForFlowDirection(strOri);              
         }
 
-        private void HandleLanguageChnaged4DisplayFeatureFrame(string languageAbbreviation)
+        private void HandleLanguageChangedForFlowDirection(string languageAbbreviation)
         {
             MultiLanguagePath _cultureMgr;
             FlowDirection sFlowDirection = FlowDirection.LeftToRight;

@@ -44,7 +44,7 @@ namespace LEDControlApp
 
 		private const string STR_LANGUAGE_SWEDISH = "SWE";
 
-		private const string STR_LANGUAGE_ITIALIAN = "ITA";
+		private const string STR_LANGUAGE_ITALIAN = "ITA";
 
 		private const string STR_LANGUAGE_PORTUGUESE = "POR";
 
@@ -145,7 +145,7 @@ namespace LEDControlApp
 			pLanguageList.Add(STR_LANGUAGE_SPANISH);
 			pLanguageList.Add(STR_LANGUAGE_FRENCH);
 			pLanguageList.Add(STR_LANGUAGE_SWEDISH);
-			pLanguageList.Add(STR_LANGUAGE_ITIALIAN);
+			pLanguageList.Add(STR_LANGUAGE_ITALIAN);
 			pLanguageList.Add(STR_LANGUAGE_PORTUGUESE);
 			pLanguageList.Add(STR_LANGUAGE_VIETNAMESE);
 			pLanguageList.Add(STR_LANGUAGE_INDONESIAN);
@@ -161,7 +161,7 @@ namespace LEDControlApp
 		/// Retrieve language of user enviorenment
 		/// </summary>
 		/// <param name="culture">Abbreviation of language</param>
-		protected void RetrieveUserEnviornmentLanguage(out string culture)
+		protected void RetrieveUserEnvironmentLanguage(out string culture)
 		{
 			string value = string.Empty;
 			

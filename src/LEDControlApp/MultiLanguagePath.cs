@@ -260,7 +260,7 @@ namespace LEDControlApp
 			{				
 				if (string.IsNullOrEmpty(value))
 				{
-					base.RetrieveUserEnviornmentLanguage(out value);
+					base.RetrieveUserEnvironmentLanguage(out value);
 					if (!base.ExamineLanguageSupport(value))
 					{
 						value = STR_DEFAULT_LANGUAGE;
