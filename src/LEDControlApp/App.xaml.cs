@@ -31,9 +31,7 @@ namespace LEDControlApp
         [STAThread]
         public static void Main()
         {
-            string currentDir = string.Empty;
-            string Filename = Process.GetCurrentProcess().MainModule.FileName;
-            currentDir = Path.GetDirectoryName(Filename);
+            string currentDir = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
             // Relative file paths then resolve next to the executable, whatever folder it was
             // launched from.
             Directory.SetCurrentDirectory(currentDir);

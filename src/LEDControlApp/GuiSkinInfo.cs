@@ -111,7 +111,6 @@ namespace LEDControlApp
 		/// <param name="pSkinColor">Color type of GUI skin</param>
 		public void GetColor(out GuiSkinColor pSkinColor)
 		{
-			string pathName = string.Empty;
 			string sValue = string.Empty;
 			int nValue = 0;
 			pSkinColor = GuiSkinColor.Blue;

@@ -223,10 +223,8 @@ namespace LEDControlApp
         //-------------------------------------
         private void UpdateAudioLedMode(AudioLedMode newMode)
         {
-            uint uiNewMode = 0;
-
             //--- update to registry
-            uiNewMode = (uint)newMode;
+            uint uiNewMode = (uint)newMode;
             // The enum is stored as its underlying number.
             m_regMgr.WriteDwordValue(RegistryHive.LocalMachine, REG_PROJECT_ROOT_KEY, REG_AUDIOLEDMODE_NAME, uiNewMode);
         }
@@ -260,10 +258,8 @@ namespace LEDControlApp
         //-------------------------------------
         private void UpdateRearPanelLedMode(RearPanelLedMode newMode)
         {
-            uint uiNewMode = 0;
-
             //--- update to registry
-            uiNewMode = (uint)newMode;
+            uint uiNewMode = (uint)newMode;
             // The rear panel mode is stored the same way, as its underlying number.
             m_regMgr.WriteDwordValue(RegistryHive.LocalMachine, REG_PROJECT_ROOT_KEY, REG_REARPANELLEDMODE_NAME, uiNewMode);
         }

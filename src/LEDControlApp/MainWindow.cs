@@ -132,7 +132,7 @@ namespace LEDControlApp
                     }
                     else
                     {
-                        uiGroupNumber = (UInt32)(uiGroupNumber & 0x00F0);
+                        uiGroupNumber = uiGroupNumber & 0x00F0;
                         if (uiGroupNumber == 0x0020)
                         {
                             LedStatus = 1;
@@ -157,7 +157,7 @@ namespace LEDControlApp
                 }
                 else
                 {
-                    uiGroupNumber = (UInt32)(uiGroupNumber & 0x00F0);
+                    uiGroupNumber = uiGroupNumber & 0x00F0;
                     if (uiGroupNumber == 0x0020)
                     {
                         LedStatus = 1;
@@ -513,7 +513,6 @@ namespace LEDControlApp
 
         private void HandleLanguageChangedForFlowDirection()
         {
-            MultiLanguagePath _cultureMgr = new MultiLanguagePath();
             string strOri;
             m_cultureMgr.GetLanguage(out strOri);
             if (string.IsNullOrEmpty(strOri))
